@@ -5,7 +5,7 @@ namespace Updater
 {
     /// <summary>
     /// Entry point is marked STAThread, which Windows Forms needs for its UI thread; the body
-    /// starts no form.
+    /// starts the Distributor.
     /// </summary>
     static class Program
     {
@@ -15,6 +15,9 @@ namespace Updater
         [STAThread]
         static void Main()
         {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new Distributor());
         }
     }
 }

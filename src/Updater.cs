@@ -351,7 +351,7 @@ namespace Updater
             else {
                 m_chkBoxUseAutoUpdate.Checked = SystemControl.GetAutoUpdate();					//자동 업데이트 사용여부를 읽어온다.
                 ScheduleInfo.ScheduleDateInfo scheduleinfo = m_UpdateScheduleinfo.m_lstScheduleDay[0];
-                m_dateTimePickerTime.Text = scheduleinfo.m_nHolidayDate.ToString();
+                m_dateTimePickerTime.Value = scheduleinfo.m_nHolidayDate;
                 if(m_UpdateScheduleinfo.m_nTimeCycle == ScheduleInfo.TIME_CYCLE.DAY)	//스케줄값이 '매일'인가?
                 {
                     m_cmboxSelectCycle.SelectedIndex = 0;				//"매일"에 포커스
