@@ -381,8 +381,6 @@ namespace Updater
             catch (Exception ex)
             {
                 Callback(UpdaterApplication.m_strUpdaterMessage + " #파일 전송 에러 " + ex.Message, client);
-                if (client != null)
-                    client.Close();
 
                 if (reader != null)
                     reader.Close();
