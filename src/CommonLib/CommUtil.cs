@@ -41,11 +41,18 @@ namespace CommonLib
         {
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(GetRegKeyPath(strSection)))
             {
-                int nValue;
-                if (key == null || !Int32.TryParse(Convert.ToString(key.GetValue(strName)), out nValue))
-                    return 0;
-                return nValue;
+                return key == null ? 0 : GetRegIntValue(key, strName);
             }
+        }
+
+        /// <summary>
+        /// 열려 있는 키의 정수값, 없거나 정수가 아니면 0
+        /// </summary>
+        public static int GetRegIntValue(RegistryKey key, string strName)
+        {
+            int nValue;
+            Int32.TryParse(Convert.ToString(key.GetValue(strName)), out nValue);
+            return nValue;
         }
 
         public static string GetVersion()

@@ -19,7 +19,6 @@ namespace ServiceClass
         D_Callback m_Callback;
         int m_nPort;
         volatile UdpClient m_udp = null;
-        Thread m_th = null;
 
         public AutoScan(D_Callback callback, int nPort)
         {
@@ -31,9 +30,9 @@ namespace ServiceClass
         {
             m_udp = new UdpClient(new IPEndPoint(IPAddress.Any, m_nPort));
 
-            m_th = new Thread(ReceiveThread);
-            m_th.IsBackground = true;
-            m_th.Start();
+            Thread th = new Thread(ReceiveThread);
+            th.IsBackground = true;
+            th.Start();
         }
 
         /// <summary>

@@ -97,38 +97,36 @@ namespace ServiceClass
         /// </summary>
         public static ScheduleInfo GetScheduleInfo()
         {
-            string strTime;
             using (RegistryKey key = OpenUpdaterKey())
             {
                 if (key == null || key.GetValue("CheckInterval") == null)
                     return null;
-                strTime = Convert.ToString(key.GetValue("UpdateTime", ""));
-            }
 
-            TimeSpan time;
-            TimeSpan.TryParse(strTime, out time);
+                TimeSpan time;
+                TimeSpan.TryParse(Convert.ToString(key.GetValue("UpdateTime", "")), out time);
 
-            ScheduleInfo info = new ScheduleInfo();
-            ScheduleInfo.ScheduleDateInfo scheduleinfo = new ScheduleInfo.ScheduleDateInfo();
-            scheduleinfo.m_nHolidayDate = new DateTime(1987, 1, 1, time.Hours, time.Minutes, time.Seconds);
+                ScheduleInfo info = new ScheduleInfo();
+                ScheduleInfo.ScheduleDateInfo scheduleinfo = new ScheduleInfo.ScheduleDateInfo();
+                scheduleinfo.m_nHolidayDate = new DateTime(1987, 1, 1, time.Hours, time.Minutes, time.Seconds);
 
-            int nInterval = CommUtil.GetRegIntValueEx(m_strUpdaterSection, "CheckInterval");
-            if (nInterval == 0)
-            {
-                info.m_nTimeCycle = ScheduleInfo.TIME_CYCLE.DAY;
+                int nInterval = CommUtil.GetRegIntValue(key, "CheckInterval");
+                if (nInterval == 0)
+                {
+                    info.m_nTimeCycle = ScheduleInfo.TIME_CYCLE.DAY;
+                }
+                else if (nInterval == 1)
+                {
+                    info.m_nTimeCycle = ScheduleInfo.TIME_CYCLE.WEEK;
+                    scheduleinfo.m_nDayofWeek = (uint)CommUtil.GetRegIntValue(key, "UpdateWeek");
+                }
+                else if (nInterval == 2)
+                {
+                    info.m_nTimeCycle = ScheduleInfo.TIME_CYCLE.MONTH;
+                    scheduleinfo.m_nDay = (uint)CommUtil.GetRegIntValue(key, "AutoUpdateDate");
+                }
+                info.m_lstScheduleDay.Add(scheduleinfo);
+                return info;
             }
-            else if (nInterval == 1)
-            {
-                info.m_nTimeCycle = ScheduleInfo.TIME_CYCLE.WEEK;
-                scheduleinfo.m_nDayofWeek = (uint)CommUtil.GetRegIntValueEx(m_strUpdaterSection, "UpdateWeek");
-            }
-            else if (nInterval == 2)
-            {
-                info.m_nTimeCycle = ScheduleInfo.TIME_CYCLE.MONTH;
-                scheduleinfo.m_nDay = (uint)CommUtil.GetRegIntValueEx(m_strUpdaterSection, "AutoUpdateDate");
-            }
-            info.m_lstScheduleDay.Add(scheduleinfo);
-            return info;
         }
     }
 }

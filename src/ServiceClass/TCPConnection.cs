@@ -18,7 +18,6 @@ namespace ServiceClass
         D_Callback m_Callback;
         int m_nPort;
         TcpListener m_listener = null;
-        Thread m_th = null;
         volatile bool m_bRun = false;
 
         public TCPConnection(D_Callback callback, int nPort)
@@ -33,9 +32,9 @@ namespace ServiceClass
             m_listener.Start();
             m_bRun = true;
 
-            m_th = new Thread(ListenThread);
-            m_th.IsBackground = true;
-            m_th.Start();
+            Thread th = new Thread(ListenThread);
+            th.IsBackground = true;
+            th.Start();
         }
 
         /// <summary>
