@@ -320,6 +320,7 @@ namespace Updater
             BinaryReader reader = null;
             try
             {
+                client = new Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
                 FileInfo info = new FileInfo(m_strFilePath);
 
                 long StartPosition = 0;
@@ -334,7 +335,6 @@ namespace Updater
                 long SendBlockCount = 0;
 
                 IPEndPoint endPoint = new IPEndPoint(System.Net.IPAddress.Parse(m_strIP), 9782);
-                client = new Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
                 client.Connect(endPoint);
 
                 //이어받기를 한다면 해당 시작위치까지 이동
@@ -377,10 +377,13 @@ namespace Updater
                     Callback(UpdaterApplication.m_strUpdaterMessage + "#파일 전송중 " + strLength, client);
                 }
 
+                Callback(UpdaterApplication.m_strUpdaterMessage + " #전송 완료", client);
             }
             catch (Exception ex)
             {
                 Callback(UpdaterApplication.m_strUpdaterMessage + " #파일 전송 에러 " + ex.Message, client);
+                if (client != null)
+                    client.Close();
 
                 if (reader != null)
                     reader.Close();
@@ -389,7 +392,6 @@ namespace Updater
             }
             finally
             {
-                Callback(UpdaterApplication.m_strUpdaterMessage + " #전송 완료", client);
                 if (client != null)
                     client.Close();
 

@@ -125,5 +125,30 @@ namespace UpdaterTests
                 file.Stop();
             }
         }
+
+        [Fact]
+        public void FailedTransferReportsOnlyItsError()
+        {
+            //파일이 없을 때와 받는 쪽이 없을 때(9782): 에러만 표시되고 화면의 처리에서 예외가 나지 않는다.
+            foreach (string strPath in new string[] { Path.Combine(Path.GetTempPath(), "no_such_patch.exe"), typeof(DistributorTests).Assembly.Location })
+            {
+                List<string> lstMsg = new List<string>();
+                List<Exception> lstError = new List<Exception>();
+                TCPConnection.D_Callback callback = (str, hSocket) =>
+                {
+                    lstMsg.Add(str);
+                    try { Ui.Call(m_form, typeof(Updater.Distributor), "ControlTCPMsg", str, hSocket); }
+                    catch (Exception ex) { lstError.Add(ex); }
+                };
+                object transfer = Activator.CreateInstance(typeof(Updater.Distributor).Assembly.GetType("Updater.DistributorFileTransfer"), "127.0.0.1", strPath, callback);
+                transfer.GetType().GetMethod("StartSendFile").Invoke(transfer, null);
+                System.Threading.Thread th = Ui.Get<System.Threading.Thread>(transfer, "m_th");
+                Ui.WaitFor(() => !th.IsAlive);
+
+                Assert.Empty(lstError);
+                Assert.Single(lstMsg);
+                Assert.Contains("파일 전송 에러", lstMsg[0]);
+            }
+        }
     }
 }
