@@ -20,6 +20,7 @@ namespace Updater
         List<DistributorFileTransfer> m_lstFileTransfer = new List<DistributorFileTransfer>();
 
         TCPConnection m_tcp = null;
+        volatile bool m_bClosing = false;
 
         public Distributor()
         {
@@ -46,6 +47,7 @@ namespace Updater
 
         private void Distrobutor_FormClosing(object sender, FormClosingEventArgs e)
         {
+            m_bClosing = true;
             m_tcp.Release();
             for (int i = 0; i < m_lstFileTransfer.Count; i++)
             {
@@ -178,6 +180,9 @@ namespace Updater
         {
             if (this.InvokeRequired)
             {
+                //닫는 중에는 UI 쓰레드가 전송 쓰레드를 기다리므로 Invoke하지 않는다.
+                if (m_bClosing)
+                    return;
                 TCPConnection.D_Callback d = new TCPConnection.D_Callback(ControlTCPMsg);
                 this.Invoke(d, new object[] { str, hClientSocket });
             }
@@ -298,6 +303,12 @@ namespace Updater
 
         public void StopSendFile()
         {
+            if (client != null)
+            {
+                client.Close();
+                client.Dispose();
+            }
+
             if (m_th != null && m_th.IsAlive)
             {
                 if (m_th.Join(5000) == false)
@@ -305,12 +316,6 @@ namespace Updater
                     m_th.Abort();
                     m_th.Join(2000);
                 }
-            }
-
-            if (client != null)
-            {
-                client.Close();
-                client.Dispose();
             }
         }
 
