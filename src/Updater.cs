@@ -56,6 +56,7 @@ namespace Updater
             m_UpdateTimer = new System.Timers.Timer();
 			m_UpdateTimer.Elapsed += new ElapsedEventHandler(m_UpdateTimer_Elapsed);
 			m_UpdateTimer.Interval = 10 * 1000;	// 10초에 1회씩 예약 업데이트 시간인지 체크한다.
+			m_UpdateTimer.SynchronizingObject = this;	// 목록을 읽으므로 UI 쓰레드에서 체크한다.
 
             //---------------------
             //UI
@@ -547,7 +548,7 @@ namespace Updater
         {
             try
             {
-                if(m_cmBoxWeekly.SelectedIndex != m_UpdateScheduleinfo.m_lstScheduleDay[0].m_nDayofWeek)
+                if(m_UpdateScheduleinfo.m_lstScheduleDay.Count == 0 || m_cmBoxWeekly.SelectedIndex != m_UpdateScheduleinfo.m_lstScheduleDay[0].m_nDayofWeek)
                 {
                     CallBack(true);
                 }
