@@ -157,7 +157,7 @@ namespace Updater
             this.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(129)));
             this.Name = "Distributor";
             this.Text = "Updater 패치파일 배포용 EXE";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Distrobutor_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Distributor_FormClosing);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -45,7 +45,7 @@ namespace Updater
 
         }
 
-        private void Distrobutor_FormClosing(object sender, FormClosingEventArgs e)
+        private void Distributor_FormClosing(object sender, FormClosingEventArgs e)
         {
             m_bClosing = true;
             m_tcp.Release();

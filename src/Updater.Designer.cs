@@ -70,7 +70,7 @@ namespace Updater
             this.m_cmboxSelectCycle.Name = "m_cmboxSelectCycle";
             this.m_cmboxSelectCycle.Size = new System.Drawing.Size(84, 22);
             this.m_cmboxSelectCycle.TabIndex = 10;
-            this.m_cmboxSelectCycle.DropDown += new System.EventHandler(this.CmBoxBoxSelectCycle_DropDown);
+            this.m_cmboxSelectCycle.DropDown += new System.EventHandler(this.ComboBoxSelectCycle_DropDown);
             this.m_cmboxSelectCycle.SelectedValueChanged += new System.EventHandler(this.ComboBoxSelectCycle_SelectedValueChanged);
             // 
             // m_numericUpDownSelectMonthly

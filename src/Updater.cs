@@ -499,7 +499,7 @@ namespace Updater
         }
         #endregion
         #region ControlEvent
-        private void CmBoxBoxSelectCycle_DropDown(object sender, EventArgs e)
+        private void ComboBoxSelectCycle_DropDown(object sender, EventArgs e)
         {
             DropDown(sender);
             return;
@@ -595,7 +595,7 @@ namespace Updater
             }
         }
         #endregion
-        #region DailyeWeeklyMonthlyyUI
+        #region DailyWeeklyMonthlyUI
         private void SetDaily()						//'매일'로 선택되었다면 콤보박스, 숫자업다운, 데이트타임피커 설정
         {
             m_cmboxSelectCycle.Enabled = true;
