@@ -640,12 +640,12 @@ namespace Updater
             {
 				try
 				{
-					string Msgtmp = str.Replace(ServiceClass.Updater.UpdaterApplication.m_strAutoScanMsg, "").Trim();
+					string strData = str.Replace(ServiceClass.Updater.UpdaterApplication.m_strAutoScanMsg, "").Trim();
 
-					string[] IpPort = Msgtmp.Split('#');
+					string[] arrData = strData.Split('#');
 
 					List<string> val = new List<string>();
-					val.Add(IpPort[1]);
+					val.Add(arrData[1]);
 
 					this.RequestCallBack(0, val);
 				}
