@@ -83,7 +83,7 @@ namespace Updater
             }
             //----
             //Client에서 Server의 IP를 자동으로 알아내기 위해
-			m_udp = new AutoScan(ControlUDPMessage, 16001);
+			m_udp = new AutoScan(ControlUDPMessage, AutoScan.m_nScanPort);
 			m_udp.StartUDPThread();
 			//=========================================
             //수동 업데이트
@@ -255,13 +255,13 @@ namespace Updater
             }
             else if(m_UpdateScheduleinfo.m_nTimeCycle == ScheduleInfo.TIME_CYCLE.WEEK)
             {
-                if((uint)(int)DateTime.Now.DayOfWeek == scheduleinfo.m_nDayofWeek) {
+                if((uint)DateTime.Now.DayOfWeek == scheduleinfo.m_nDayofWeek) {
                     CompareDaily();
                 }
             }
             else if(m_UpdateScheduleinfo.m_nTimeCycle == ScheduleInfo.TIME_CYCLE.MONTH)
             {
-                if(scheduleinfo.m_nDay == (ulong)DateTime.Now.Day) {
+                if(scheduleinfo.m_nDay == DateTime.Now.Day) {
                     CompareDaily();
                 }
             }
@@ -370,7 +370,7 @@ namespace Updater
                     if(scheduleinfo.m_nDay == 0) {
                         scheduleinfo.m_nDay = 1;
                     }
-                    m_numericUpDownSelectMonthly.Value = (decimal)scheduleinfo.m_nDay;
+                    m_numericUpDownSelectMonthly.Value = scheduleinfo.m_nDay;
                     SetMonthly();
                 }
             }
@@ -390,8 +390,8 @@ namespace Updater
             UpdaterLanguage.SetLanguage(lng);
 
             string font = CommUtil.GetDefaultFont();
-            this.Font = new System.Drawing.Font(font, (float)9, FontStyle.Regular, GraphicsUnit.Point, ((byte)(129)));
-            headerCheckedDatagridView1.Font = new System.Drawing.Font(font, (float)9, FontStyle.Regular, GraphicsUnit.Point, ((byte)(129)));
+            this.Font = new System.Drawing.Font(font, 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(129)));
+            headerCheckedDatagridView1.Font = new System.Drawing.Font(font, 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(129)));
 
 			//------------------
 			//컨트롤의 언어는 바꾼다.
@@ -399,18 +399,18 @@ namespace Updater
 			//Combo Box 설정창 
 			// 매일, 매주, 매월 설정창
 			m_bLockcmBoxSelectCycle = true;
-			m_cmboxSelectCycle.Items[0] = UpdaterLanguage.m_strDaily.ToString();
-			m_cmboxSelectCycle.Items[1] = UpdaterLanguage.m_strWeekly.ToString();
-			m_cmboxSelectCycle.Items[2] = UpdaterLanguage.m_StrMonthly.ToString();
+			m_cmboxSelectCycle.Items[0] = UpdaterLanguage.m_strDaily;
+			m_cmboxSelectCycle.Items[1] = UpdaterLanguage.m_strWeekly;
+			m_cmboxSelectCycle.Items[2] = UpdaterLanguage.m_StrMonthly;
 			m_bLockcmBoxSelectCycle = false;
 			// 월요일, 화요일, 수요일 ..... 요일 설정창 
-			m_cmBoxWeekly.Items[0] = UpdaterLanguage.m_strSunday.ToString();
-			m_cmBoxWeekly.Items[1] = UpdaterLanguage.m_strMonday.ToString();
-			m_cmBoxWeekly.Items[2] = UpdaterLanguage.m_strTuesday.ToString();
-			m_cmBoxWeekly.Items[3] = UpdaterLanguage.m_strWednesday.ToString();
-			m_cmBoxWeekly.Items[4] = UpdaterLanguage.m_strThursday.ToString();
-			m_cmBoxWeekly.Items[5] = UpdaterLanguage.m_strFriday.ToString();
-			m_cmBoxWeekly.Items[6] = UpdaterLanguage.m_strSaturday.ToString();
+			m_cmBoxWeekly.Items[0] = UpdaterLanguage.m_strSunday;
+			m_cmBoxWeekly.Items[1] = UpdaterLanguage.m_strMonday;
+			m_cmBoxWeekly.Items[2] = UpdaterLanguage.m_strTuesday;
+			m_cmBoxWeekly.Items[3] = UpdaterLanguage.m_strWednesday;
+			m_cmBoxWeekly.Items[4] = UpdaterLanguage.m_strThursday;
+			m_cmBoxWeekly.Items[5] = UpdaterLanguage.m_strFriday;
+			m_cmBoxWeekly.Items[6] = UpdaterLanguage.m_strSaturday;
 			//자동 업데이트 사용
 			m_chkBoxUseAutoUpdate.Text = UpdaterLanguage.m_strUseAutoDate;
 			//---
@@ -462,9 +462,9 @@ namespace Updater
             Font font = item.Font;
             int vertScrollBarWidth = (item.Items.Count > item.MaxDropDownItems) ? SystemInformation.VerticalScrollBarWidth : 0;
 
-            foreach(var i in ((ComboBox)sender).Items)
+            foreach(var i in item.Items)
             {
-                int newWidth = (int)g.MeasureString((string)i.ToString(), font).Width + vertScrollBarWidth;
+                int newWidth = (int)g.MeasureString(i.ToString(), font).Width + vertScrollBarWidth;
                 if(maxWidth < newWidth)
                 {
                     maxWidth = newWidth;

@@ -76,7 +76,6 @@ namespace Updater
                 EX_LANGUAGE_TYPE.InitLanguageTypes();
                 // Any value other than UNKNOWN is applied as given, without consulting the
                 // registry.
-                nLng = (int)Lng;
                 Language.GetInstance().SetLanguage(Lng);
             }
 
